@@ -182,9 +182,9 @@ namespace Imps.Client.Mobile.CoreInterface
         }
 
         /// <summary>
-        /// Starts as true, so it reads true even when the constructor does not start the dashboard.
+        /// Starts as false; the constructor sets it once it has started the dashboard.
         /// </summary>
-        private static bool isAmsShow = true;
+        private static bool isAmsShow = false;
         public static bool IsAmsShow
         {
             get { return AmsWrap.isAmsShow; }
@@ -234,9 +234,8 @@ namespace Imps.Client.Mobile.CoreInterface
                     IM_SetString(nameandmobile, nameandmobile.Length * 2 + 2, 0);
                     break;
                 case NUM_IM_AMSGetUserLogonStatusImpl:
-                    // Here the login status returned by the core is the first argument and 2 is
-                    // the second.
-                    IM_SetInt(_fetionCoreInterface.AMSGetUserLoginStatusImpl(), 2);
+                    // Slot 2 carries the login status returned by the core.
+                    IM_SetInt(2, _fetionCoreInterface.AMSGetUserLoginStatusImpl());
                     break;
                 case NUM_IM_AMSGetIndexInfoImpl:
                     IM_SetString("首页介绍", WPARAM_GET_BUDDY_INFO, 0);
