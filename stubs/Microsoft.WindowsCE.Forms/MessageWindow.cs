@@ -6,25 +6,22 @@ using System.Collections.Generic;
 
 namespace Microsoft.WindowsCE.Forms
 {
+    /// <summary>
+    /// A message to a window; its parameters are not kept, as no window reads them.
+    /// </summary>
     public struct Message
     {
         private IntPtr hWnd;
         private int msg;
-        private IntPtr wParam;
-        private IntPtr lParam;
 
         public IntPtr HWnd { get { return hWnd; } }
         public int Msg { get { return msg; } }
-        public IntPtr WParam { get { return wParam; } }
-        public IntPtr LParam { get { return lParam; } }
 
         public static Message Create(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam)
         {
             Message m = new Message();
             m.hWnd = hWnd;
             m.msg = msg;
-            m.wParam = wParam;
-            m.lParam = lParam;
             return m;
         }
     }
