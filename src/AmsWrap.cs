@@ -210,8 +210,8 @@ namespace Imps.Client.Mobile.CoreInterface
                     // The length is in bytes of UTF-16 text plus a two-byte terminator. For
                     // "Fetion 3.0" that is 10 * 2 + 2 = 22.
                     IM_SetString("Fetion 3.0", "Fetion 3.0".Length * 2 + 2, 0);
-                    IM_SetInt(0, Convert.ToInt32(0x00000003));
-                    IM_SetInt(1, Convert.ToInt32(0x00000003));
+                    IM_SetInt(0, 0x00000003);
+                    IM_SetInt(1, 0x00000003);
                     break;
                 case NUM_IM_AMSGetUserIconImpl:
                     String usericon = _fetionCoreInterface.AMSGetUserIconImpl();
