@@ -350,8 +350,7 @@ namespace Imps.Client.Mobile.CoreInterface
                     break;
                 case NUM_IM_AmsGetIsQuickFriendOpenImpl:
                     {
-                        int ret = _fetionCoreInterface.AmsGetIsQuickFriendOpenImpl();                        
-                        IM_SetInt(0, ret);
+                        IM_SetInt(0, _fetionCoreInterface.AmsGetIsQuickFriendOpenImpl());
                     }
                     break; 
                 case NUM_IM_AMSShowFinish_CallBack:
